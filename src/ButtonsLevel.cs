@@ -332,7 +332,7 @@ namespace Player
             }
 
             //level//
-            var levels = player.level;
+            var levels = player.currentLevel;
             // The same underlying-value mapping is used for stages; only values 0..2 have sprites
             // here.
             switch (levels.GetHashCode())

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Audio;
 using UnityEngine.Analytics;
 using System;
-using Stores;
 
 namespace Player{
 	public class ButtonsSettings : MonoTranslator {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Purchasing;
 using Firebase;
 using Firebase.Database;
 using System;
@@ -120,7 +119,7 @@ namespace Player
             Game.current.player.timesLogin++;
             // The ad counter starts from 0 on every launch.
             Game.current.player.timesToAds = 0;
-            Game.current.player.gameState = Player.GameState.Menu;
+            Game.current.player.gameState = GameState.Menu;
             Time.timeScale = 1f;
             Game.current.player.firstLoginDay = true;
             // These texts come from TranslateGame above on first play, otherwise from the save.

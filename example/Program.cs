@@ -1,0 +1,50 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// The engine's part: starts the game at scene 0, then reads one line at a time from standard input:
+    /// a button's object name clicks it, "name=value" types into an input field or moves a slider, and
+    /// "part trigger|hit|leave tag [colour]" delivers a trigger, collision or collision end to a car part.
+    /// After each line it steps a frame and prints the texts now shown.
+    /// </summary>
+    public static class Program
+    {
+        public static void Main()
+        {
+            Scenes.Boot();
+            Scenes.StepUntilScene(1);
+            Print();
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                try
+                {
+                    Scenes.Input(line.Trim());
+                    Engine.Step();
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("Error: " + e);
+                }
+                Print();
+            }
+            Engine.Quit();
+        }
+
+        static void Print()
+        {
+            Console.WriteLine("--- scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + " ---");
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => (t.gameObject, t.text))
+                .Concat(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.InputField>().Select(f => (f.gameObject, f.text))))
+            {
+                if (text.text != "")
+                {
+                    Console.WriteLine(text.gameObject.name + ": " + text.text.Replace(Environment.NewLine, " / "));
+                }
+            }
+        }
+    }
+}
