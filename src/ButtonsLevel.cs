@@ -783,6 +783,7 @@ namespace Player
 
         public void NoMoney()
         {
+            canvasBuyGold.SetActive(true);
         }
 
         public void Help()
@@ -932,8 +933,8 @@ namespace Player
                         // called directly below.
                         slider.GetComponent<Slider>().value = 1;
 
-                        // The same header text is used for every boost and comes from the
-                        // HelmetText field.
+                        // The header text describes the boost: HelmetText here, LifeText and
+                        // FrictionText for the other two.
                         buyText.text = player.HelmetText.ToUpperInvariant() + System.Environment.NewLine + player.YouWantBuy + " " + player.boostNameTranslate[0] + " " + player._For_.ToUpperInvariant() + " " + player.priceBoost[0] + " " + player._Coins_ + " " + player._Each_.ToUpperInvariant() + " ?";
                         TextSlider(levelBuy);
                     }
@@ -955,7 +956,7 @@ namespace Player
                         buyPanel.SetActive(true);
                         slider.SetActive(true);
                         slider.GetComponent<Slider>().value = 1;
-                        buyText.text = player.HelmetText.ToUpperInvariant() + System.Environment.NewLine + player.YouWantBuy + " " + player.boostNameTranslate[1] + " " + player._For_.ToUpperInvariant() + " " + player.priceBoost[1] + " " + player._Coins_ + " " + player._Each_.ToUpperInvariant() + " ?";
+                        buyText.text = player.LifeText.ToUpperInvariant() + System.Environment.NewLine + player.YouWantBuy + " " + player.boostNameTranslate[1] + " " + player._For_.ToUpperInvariant() + " " + player.priceBoost[1] + " " + player._Coins_ + " " + player._Each_.ToUpperInvariant() + " ?";
                         TextSlider(levelBuy);
                     }
                     else
@@ -976,7 +977,7 @@ namespace Player
                         buyPanel.SetActive(true);
                         slider.SetActive(true);
                         slider.GetComponent<Slider>().value = 1;
-                        buyText.text = player.HelmetText.ToUpperInvariant() + System.Environment.NewLine + player.YouWantBuy + " " + player.boostNameTranslate[2] + " " + player._For_.ToUpperInvariant() + " " + player.priceBoost[2] + " " + player._Coins_ + " " + player._Each_.ToUpperInvariant() + " ?";
+                        buyText.text = player.FrictionText.ToUpperInvariant() + System.Environment.NewLine + player.YouWantBuy + " " + player.boostNameTranslate[2] + " " + player._For_.ToUpperInvariant() + " " + player.priceBoost[2] + " " + player._Coins_ + " " + player._Each_.ToUpperInvariant() + " ?";
                         TextSlider(levelBuy);
                     }
                     else

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
@@ -35,8 +36,19 @@ namespace Player
 
 		}
 
+		/// <summary>
+		/// Counts the save and ends its protection after a short time.
+		/// </summary>
 		public void Reborn()
 		{
+			player.totalReborn++;
+			StartCoroutine(RebornRoutine());
+		}
+
+		IEnumerator RebornRoutine()
+		{
+			yield return new WaitForSeconds(2f);
+			player.playerState = PlayerState.Normal;
 		}
 
 		/// <summary>

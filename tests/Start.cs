@@ -37,6 +37,39 @@ namespace Tests
             Scenes.StepUntilScene(1);
         }
 
+        /// <summary>A new install at the menu's boost step, first play done, the first car and stage chosen.</summary>
+        public static void BoostStep()
+        {
+            Menu();
+            player.firstTimePlay = false;
+            Click("carBt0");
+            Click("levelBt0");
+        }
+
+        /// <summary>From the boost step, after these clicks, into a run.</summary>
+        public static void Race(params string[] clicks)
+        {
+            BoostStep();
+            foreach (string name in clicks)
+            {
+                Click(name);
+            }
+            Click("startBt");
+            Assert.Equal(2, Scene);
+        }
+
+        /// <summary>An event of a car part, delivered as the engine would, and a frame.</summary>
+        public static void Touch(string part, string kind, string tag, string color = null)
+        {
+            Scenes.Touch(part, kind, tag, color);
+            Engine.Step();
+        }
+
+        public static bool Shown(string name)
+        {
+            return GameObject.Find(name) != null;
+        }
+
         /// <summary>Clicks a button by its object's name and steps a frame.</summary>
         public static void Click(string name)
         {
