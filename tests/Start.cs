@@ -65,6 +65,36 @@ namespace Tests
             Engine.Step();
         }
 
+        /// <summary>What an action prints.</summary>
+        public static string Printed(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return printed.ToString();
+        }
+
+        /// <summary>From a run, through the pause panel's exit, back to the menu.</summary>
+        public static void BackToMenu()
+        {
+            Click("pauseBt");
+            Click("pauseExitBt");
+            Assert.Equal(1, Scene);
+        }
+
+        public static T Find<T>(string name)
+        {
+            return GameObject.Find(name).GetComponent<T>();
+        }
+
         public static bool Shown(string name)
         {
             return GameObject.Find(name) != null;
@@ -87,7 +117,7 @@ namespace Tests
 
         public static string TextOf(string name)
         {
-            return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+            return Find<UnityEngine.UI.Text>(name).text;
         }
 
         public static int Scene

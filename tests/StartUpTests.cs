@@ -1,4 +1,5 @@
 using Example;
+using Player;
 using UnityEngine;
 using Xunit;
 using static Tests.Start;
@@ -35,6 +36,32 @@ namespace Tests
             Scenes.StepUntilScene(1);
             Assert.Equal(2, player.timesLogin);
             Assert.Equal(name, player.userName);
+        }
+    
+
+        [Fact]
+        public void AnOldSaveIsMigratedAndKeepsItsLanguage()
+        {
+            Menu();
+            player.versionNumberCode = 120;
+            player.language = "German";
+            player.arePlayerRate = true;
+            player.tryRate = 3;
+            player.pointsDestroy = 10;
+            player.orcPoints[0] = 10;
+            player.girlPoints[0] = 30;
+            player.fuscaPoints[1] = 20;
+            SaveLoad.Save();
+
+            Scenes.Boot();
+            Scenes.StepUntilScene(1);
+            Assert.Equal(141, player.versionNumberCode);
+            Assert.Equal(new[] { 30, 20, 0 }, player.highScoreLevel[..3]);
+            Assert.Equal(40f, player.pointsDestroy);
+            Assert.False(player.arePlayerRate);
+            Assert.Equal(0, player.tryRate);
+            Assert.False(player.firstTimePlay);
+            Assert.Equal("German", player.language);
         }
     }
 }
