@@ -8,7 +8,7 @@ namespace Example
     /// The engine's part: starts the game at scene 0, then reads one line at a time from standard input:
     /// a button's object name clicks it, "name=value" types into an input field or moves a slider, and
     /// "part trigger|hit|leave tag [colour]" delivers a trigger, collision or collision end to a car part.
-    /// After each line it steps a frame and prints the texts now shown.
+    /// Each line is input to a frame; after the next frame, which shows what it did, the texts now shown are printed.
     /// </summary>
     public static class Program
     {
@@ -22,7 +22,7 @@ namespace Example
             {
                 try
                 {
-                    Scenes.Input(line.Trim());
+                    Engine.Step(() => Scenes.Input(line.Trim()));
                     Engine.Step();
                 }
                 catch (Exception e)
@@ -32,6 +32,7 @@ namespace Example
                 Print();
             }
             Engine.Quit();
+            Firebase.Database.FirebaseDatabase.DefaultInstance.GoOffline();
         }
 
         static void Print()

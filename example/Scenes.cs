@@ -47,7 +47,7 @@ namespace Example
             Engine.Step();
         }
 
-        /// <summary>One line of input: a click, a typed value, or an event of a car part.</summary>
+        /// <summary>One line of input, delivered within a frame: a click, a typed value, or an event of a car part.</summary>
         public static void Input(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -74,24 +74,21 @@ namespace Example
                 Console.WriteLine("No button to click: " + name);
                 return false;
             }
-            Engine.Run(() => button.onClick.Invoke());
+            button.onClick.Invoke();
             return true;
         }
 
         static void Type(string name, string value)
         {
             GameObject go = GameObject.Find(name);
-            Engine.Run(() =>
+            if (go.GetComponent<Slider>() != null)
             {
-                if (go?.GetComponent<Slider>() != null)
-                {
-                    go.GetComponent<Slider>().value = float.Parse(value);
-                }
-                else
-                {
-                    go.GetComponent<InputField>().text = value;
-                }
-            });
+                go.GetComponent<Slider>().value = float.Parse(value);
+            }
+            else
+            {
+                go.GetComponent<InputField>().text = value;
+            }
         }
 
         /// <summary>The engine's trigger (trigger), collision (hit) or collision end (leave) of a car
@@ -102,17 +99,14 @@ namespace Example
             other.tag = tag;
             other.AddComponent<SpriteRenderer>().color = coinColors.FirstOrDefault(c => c.name == color).color;
             GameObject target = GameObject.Find(part);
-            Engine.Run(() =>
+            if (kind == "trigger")
             {
-                if (kind == "trigger")
-                {
-                    target.SendMessage("OnTriggerEnter2D", other.AddComponent<Collider2D>());
-                }
-                else
-                {
-                    target.SendMessage(kind == "hit" ? "OnCollisionEnter2D" : "OnCollisionExit2D", new Collision2D { gameObject = other });
-                }
-            });
+                target.SendMessage("OnTriggerEnter2D", other.AddComponent<Collider2D>());
+            }
+            else
+            {
+                target.SendMessage(kind == "hit" ? "OnCollisionEnter2D" : "OnCollisionExit2D", new Collision2D { gameObject = other });
+            }
         }
 
         static void Build(int index)

@@ -49,7 +49,6 @@ namespace Firebase.Database
 {
     public class FirebaseDatabase
     {
-        private readonly object gate = new object();
         private readonly List<string[]> disconnectRemovals = new List<string[]>();
         private JsonNode root;
         private long lastPushTicks;
@@ -69,79 +68,64 @@ namespace Firebase.Database
         // Simulates the connection dropping: the server runs the registered OnDisconnect removals.
         public void GoOffline()
         {
-            lock (gate)
+            foreach (string[] path in disconnectRemovals)
             {
-                foreach (string[] path in disconnectRemovals)
-                {
-                    Write(path, null);
-                }
-                disconnectRemovals.Clear();
+                Write(path, null);
             }
+            disconnectRemovals.Clear();
         }
 
         internal string NextPushKey()
         {
-            lock (gate)
-            {
-                lastPushTicks = Math.Max(DateTime.UtcNow.Ticks, lastPushTicks + 1);
-                return lastPushTicks.ToString("x16");
-            }
+            lastPushTicks = Math.Max(DateTime.UtcNow.Ticks, lastPushTicks + 1);
+            return lastPushTicks.ToString("x16");
         }
 
         internal void AddDisconnectRemoval(string[] path)
         {
-            lock (gate)
-            {
-                disconnectRemovals.Add(path);
-            }
+            disconnectRemovals.Add(path);
         }
 
         // Returns a deep copy of the node with object keys in ordinal order, or null if absent.
         internal JsonNode Read(string[] path)
         {
-            lock (gate)
+            JsonNode node = root;
+            foreach (string key in path)
             {
-                JsonNode node = root;
-                foreach (string key in path)
-                {
-                    node = (node as JsonObject)?[key];
-                }
-                return SortedCopy(node);
+                node = (node as JsonObject)?[key];
             }
+            return SortedCopy(node);
         }
 
         // Stores an already normalized value; null removes the node and any parents left empty.
         internal void Write(string[] path, JsonNode value)
         {
-            lock (gate)
+            if (path.Length == 0)
             {
-                if (path.Length == 0)
+                root = value;
+            }
+            else if (value == null)
+            {
+                Remove(path);
+            }
+            else
+            {
+                if (!(root is JsonObject))
                 {
-                    root = value;
+                    root = new JsonObject();
                 }
-                else if (value == null)
+                JsonObject obj = (JsonObject)root;
+                for (int i = 0; i < path.Length - 1; i++)
                 {
-                    Remove(path);
-                }
-                else
-                {
-                    if (!(root is JsonObject))
+                    JsonObject next = obj[path[i]] as JsonObject;
+                    if (next == null)
                     {
-                        root = new JsonObject();
+                        next = new JsonObject();
+                        obj[path[i]] = next;
                     }
-                    JsonObject obj = (JsonObject)root;
-                    for (int i = 0; i < path.Length - 1; i++)
-                    {
-                        JsonObject next = obj[path[i]] as JsonObject;
-                        if (next == null)
-                        {
-                            next = new JsonObject();
-                            obj[path[i]] = next;
-                        }
-                        obj = next;
-                    }
-                    obj[path[path.Length - 1]] = value;
+                    obj = next;
                 }
+                obj[path[path.Length - 1]] = value;
             }
         }
 
@@ -231,19 +215,11 @@ namespace Firebase.Database
 
         public Query OrderByChild(string path)
         {
-            if (string.IsNullOrEmpty(path))
-            {
-                throw new ArgumentException("OrderByChild needs a child path.");
-            }
             return new Query(database, this.path, path, limit);
         }
 
         public Query LimitToFirst(int limit)
         {
-            if (limit <= 0)
-            {
-                throw new ArgumentException("LimitToFirst needs a positive limit.");
-            }
             return new Query(database, path, orderByChild, limit);
         }
 
@@ -338,11 +314,7 @@ namespace Firebase.Database
 
         public DatabaseReference Child(string pathString)
         {
-            string[] keys = (pathString ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);
-            if (keys.Length == 0 || keys.Any(k => k.IndexOfAny(new[] { '.', '#', '$', '[', ']' }) >= 0))
-            {
-                throw new ArgumentException("Invalid child path: '" + pathString + "'.");
-            }
+            string[] keys = pathString.Split('/', StringSplitOptions.RemoveEmptyEntries);
             return new DatabaseReference(database, path.Concat(keys).ToArray());
         }
 
@@ -353,28 +325,14 @@ namespace Firebase.Database
 
         public Task SetValueAsync(object value)
         {
-            try
-            {
-                database.Write(path, value == null ? null : FirebaseDatabase.Normalize(JsonSerializer.SerializeToNode(value)));
-                return Task.CompletedTask;
-            }
-            catch (Exception e)
-            {
-                return Task.FromException(e);
-            }
+            database.Write(path, value == null ? null : FirebaseDatabase.Normalize(JsonSerializer.SerializeToNode(value)));
+            return Task.CompletedTask;
         }
 
         public Task SetRawJsonValueAsync(string json)
         {
-            try
-            {
-                database.Write(path, FirebaseDatabase.Normalize(JsonNode.Parse(json)));
-                return Task.CompletedTask;
-            }
-            catch (Exception e)
-            {
-                return Task.FromException(e);
-            }
+            database.Write(path, FirebaseDatabase.Normalize(JsonNode.Parse(json)));
+            return Task.CompletedTask;
         }
 
         public OnDisconnect OnDisconnect()
@@ -412,11 +370,6 @@ namespace Firebase.Database
         }
 
         public string Key { get; }
-
-        public bool Exists
-        {
-            get { return value != null; }
-        }
 
         public long ChildrenCount
         {

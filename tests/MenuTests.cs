@@ -19,7 +19,7 @@ namespace Tests
             Assert.Equal(player.userName, Find<InputField>("nameText").text);
             Assert.True(string.CompareOrdinal(player.userId, FirebaseDatabase.DefaultInstance.RootReference.Push().Key) < 0);
             Assert.True(Shown("canvasVehicle"));
-            Scenes.Input("nameText=Ana");
+            Type("nameText=Ana");
             Click("okNameBt");
             Assert.False(Shown("canvasService"));
 
@@ -119,7 +119,7 @@ namespace Tests
             BoostStep();
             player.boostStock[0] = 0;
             Click("boostBt0");
-            Scenes.Input("slider=3");
+            Type("slider=3");
             Assert.Equal("AMOUNT: 3" + System.Environment.NewLine + "PRICE: 150", TextOf("sliderText"));
             Click("buyYesBt");
             Assert.Equal(50, player.coins);

@@ -61,7 +61,14 @@ namespace Tests
         /// <summary>An event of a car part, delivered as the engine would, and a frame.</summary>
         public static void Touch(string part, string kind, string tag, string color = null)
         {
-            Scenes.Touch(part, kind, tag, color);
+            Engine.Step(() => Scenes.Touch(part, kind, tag, color));
+            Engine.Step();
+        }
+
+        /// <summary>A line typed as the example takes it, e.g. "slider=3", and a frame.</summary>
+        public static void Type(string line)
+        {
+            Engine.Step(() => Scenes.Input(line));
             Engine.Step();
         }
 
@@ -103,7 +110,9 @@ namespace Tests
         /// <summary>Clicks a button by its object's name and steps a frame.</summary>
         public static void Click(string name)
         {
-            Assert.True(Scenes.Click(name), "no active button " + name);
+            bool clicked = false;
+            Engine.Step(() => clicked = Scenes.Click(name));
+            Assert.True(clicked, "no active button " + name);
             Engine.Step();
         }
 
