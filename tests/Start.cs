@@ -24,7 +24,11 @@ namespace Tests
 
         public static void NewInstall(SystemLanguage language = SystemLanguage.English)
         {
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
+            if (Directory.Exists(Application.persistentDataPath))
+            {
+                Directory.Delete(Application.persistentDataPath, true);
+            }
             Application.systemLanguage = language;
             FirebaseDatabase.DefaultInstance.RootReference.SetValueAsync(null);
             Scenes.Boot();
