@@ -7,8 +7,10 @@ namespace Example
     /// <summary>
     /// The engine's part: starts the game at scene 0, then reads one line at a time from standard input:
     /// a button's object name clicks it, "name=value" types into an input field or moves a slider, and
-    /// "part trigger|hit|leave tag [colour]" delivers a trigger, collision or collision end to a car part.
-    /// Each line is input to a frame; after the next frame, which shows what it did, the texts now shown are printed.
+    /// "part trigger|hit|leave tag [colour]" delivers a trigger, collision or collision end to a car part,
+    /// "speed X" sets the car body's velocity along x. Each line is input to a frame; after the next frame, which
+    /// shows what it did, the texts now shown are printed. "wait SECONDS" steps that much game time instead.
+    /// The program ends at the end of input or when the game quits.
     /// </summary>
     public static class Program
     {
@@ -18,12 +20,22 @@ namespace Example
             Scenes.StepUntilScene(1);
             Print();
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while (!Engine.quitting && (line = Console.ReadLine()) != null)
             {
                 try
                 {
-                    Engine.Step(() => Scenes.Input(line.Trim()));
-                    Engine.Step();
+                    if (line.Trim().StartsWith("wait "))
+                    {
+                        for (int frames = (int)Math.Round(float.Parse(line.Trim().Substring(5)) / Time.fixedDeltaTime); frames > 0; frames--)
+                        {
+                            Engine.Step();
+                        }
+                    }
+                    else
+                    {
+                        Engine.Step(() => Scenes.Input(line.Trim()));
+                        Engine.Step();
+                    }
                 }
                 catch (Exception e)
                 {

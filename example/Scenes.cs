@@ -19,6 +19,9 @@ namespace Example
         public const string RewardedAdUnit = "YOUR_REWARDED_AD_UNIT_ID";
         public const int RewardedCoins = 50;
 
+        // The audio mixer asset that the sources of every scene play through; its snapshot holds across scenes.
+        static AudioMixer mixer;
+
         // Coin tints of the game's coin sprites.
         static readonly (string name, Color32 color)[] coinColors =
         {
@@ -32,6 +35,7 @@ namespace Example
         {
             Engine.Reset();
             Engine.BuildScene = Build;
+            mixer = new AudioMixer("On", "Off");
             RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
             RewardBasedVideoAd.Rewards[RewardedAdUnit] = new Reward { Type = "coins", Amount = RewardedCoins };
             SceneManager.LoadScene(0);
@@ -47,13 +51,19 @@ namespace Example
             Engine.Step();
         }
 
-        /// <summary>One line of input, delivered within a frame: a click, a typed value, or an event of a car part.</summary>
+        /// <summary>One line of input, delivered within a frame: a click, a typed value, the car's speed as the
+        /// physics reports it, or an event of a car part.</summary>
         public static void Input(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length >= 3)
             {
                 Touch(words[0], words[1], words[2], words.Length > 3 ? words[3] : null);
+            }
+            else if (words.Length == 2 && words[0] == "speed")
+            {
+                Rigidbody2D body = GameObject.Find("Car").GetComponent<Rigidbody2D>();
+                body.velocity = new Vector2(float.Parse(words[1]), body.velocity.y);
             }
             else if (line.Contains('='))
             {
@@ -189,7 +199,6 @@ namespace Example
 
         static void Menu()
         {
-            AudioMixer mixer = new AudioMixer("On", "Off");
             GameObject root = Make("ButtonsLevel", null);
             Transform t = root.transform;
             ButtonsLevel menu = root.AddComponent<ButtonsLevel>();
@@ -364,7 +373,6 @@ namespace Example
 
         static void Race()
         {
-            AudioMixer mixer = new AudioMixer("On", "Off");
             GameObject ui = Make("UIManager", null);
             UIManager uiManager = ui.AddComponent<UIManager>();
             uiManager.pauseBt = Btn("pauseBt", ui.transform, "II");
@@ -383,6 +391,9 @@ namespace Example
             pause.musicBt.spriteState = pause.effectsBt.spriteState = new SpriteState { pressedSprite = Art("soundOn"), disabledSprite = Art("soundOff") };
             pause.musicSource = Sound("gameMusic", ui.transform, mixer);
             pause.effectsSource = Sound("gameEffects", ui.transform, mixer);
+            uiManager.rebornPanel = Make("rebornPanel", ui.transform, false);
+            uiManager.rebornText = Label("rebornText", uiManager.rebornPanel.transform);
+            uiManager.watchBt = Btn("watchBt", uiManager.rebornPanel.transform);
 
             AchievementsManager achievements = Make("AchievementsManager", null).AddComponent<AchievementsManager>();
             achievements.achievementText = Label("achievementText", achievements.transform);
@@ -412,7 +423,7 @@ namespace Example
                 part.rewardSound = new AudioClip { name = "rewardSound" };
                 return part;
             }
-            Part(car, ColliderManager.Piece.Body);
+            uiManager.car = Part(car, ColliderManager.Piece.Body);
             Part(Make("Head", car.transform), ColliderManager.Piece.Head);
             GameObject backWheel = Make("BackWheel", car.transform);
             GameObject frontWheel = Make("FrontWheel", car.transform);

@@ -6,7 +6,7 @@ namespace Player
 {
     /// <summary>
     /// Game scene: begins a run, counts its driving time and distance, pauses it and ends it with a
-    /// game over, and leaves it through restart or exit.
+    /// game over that offers a revive through a rewarded ad, and leaves it through restart or exit.
     /// </summary>
     public class UIManager : MonoBehaviour
     {
@@ -16,6 +16,11 @@ namespace Player
         public Text scoreText;
         public GameObject pausePanel;
         public GameObject canvasLadder;
+        // The revive offer at game over, and the car part whose Reborn ends the revive's protection.
+        public GameObject rebornPanel;
+        public Text rebornText;
+        public Button watchBt;
+        public ColliderManager car;
         // The stage speed cap each run starts from, per stage.
         public float[] startSpeedStage = { 600f, 700f, 800f };
 
@@ -35,6 +40,9 @@ namespace Player
             player.maxMotorBackStage = startSpeedStage[player.currentLevel];
             Time.timeScale = 1f;
             pauseBt.onClick.AddListener(Pause);
+            rebornText.text = player.RebornText;
+            watchBt.GetComponentInChildren<Text>().text = player._Watch_;
+            watchBt.onClick.AddListener(Revive);
             FireAdManager.Instance.ShowBanner();
         }
 
@@ -49,7 +57,19 @@ namespace Player
             else if (player.gameState == GameState.GameOver)
             {
                 Pause();
+                rebornPanel.SetActive(FireAdManager.Instance.isRewardedRebornReady());
             }
+        }
+
+        /// <summary>
+        /// The revive through a rewarded ad: the run goes on with its score, protected until the car's Reborn ends it.
+        /// </summary>
+        public void Revive()
+        {
+            FireAdManager.Instance.TryRewardedReborn();
+            rebornPanel.SetActive(false);
+            pausePanel.SetActive(false);
+            car.Reborn();
         }
 
         public void Pause()

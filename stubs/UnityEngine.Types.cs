@@ -156,6 +156,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Console.WriteLine("Application quit");
+            Engine.quitting = true;
         }
     }
 

@@ -50,18 +50,27 @@ namespace Tests
         }
 
         [Fact]
-        public void TheRebornAdRevivesAPausedPlayerWithoutPayingCoins()
+        public void ACrashWithNoBoostOffersTheRebornAdWhichGoesOnWithTheScoreUntilItsProtectionEnds()
         {
             Race();
+            Touch("Head", "trigger", "Pass");
             Touch("Head", "hit", "Ground");
-            Steps(1);
-            Assert.Equal(0f, Time.timeScale);
-            Engine.Run(() => FireAdManager.Instance.TryRewardedReborn());
+            Assert.True(Shown("pausePanel"));
+            Assert.Equal("Watch a video to keep going?", TextOf("rebornText"));
+            Assert.Equal("Watch", TextOf("watchBtLabel"));
+            Click("watchBt");
+            Assert.False(Shown("rebornPanel") || Shown("pausePanel"));
             Assert.Equal(GameState.Run, player.gameState);
-            Assert.Equal(PlayerState.Invulnerable, player.playerState);
             Assert.Equal(1f, Time.timeScale);
-            Assert.Equal(200, player.coins);
+            Assert.Equal(1, player.score);
             Assert.Equal(1, player.timesUnityReborn);
+            Assert.Equal(200, player.coins);
+            Touch("Head", "hit", "Ground");
+            Assert.Equal(GameState.Run, player.gameState);
+            Steps(100);
+            Touch("Head", "hit", "Ground");
+            Assert.Equal(GameState.GameOver, player.gameState);
+            Assert.True(Shown("rebornPanel"));
         }
     }
 }

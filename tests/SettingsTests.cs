@@ -58,6 +58,17 @@ namespace Tests
         }
 
         [Fact]
+        public void MusicTurnedOffInTheSettingsIsStillOffWhenARunStarts()
+        {
+            BoostStep();
+            Click("settingsBt");
+            Click("musicBt");
+            Click("backSettingsBt");
+            Click("startBt");
+            Assert.Equal("Off", Find<AudioSource>("gameMusic").outputAudioMixerGroup.audioMixer.current.name);
+        }
+
+        [Fact]
         public void RateShareExitAndAdsDoTheirPart()
         {
             Menu();
