@@ -22,18 +22,19 @@ namespace Example
             string line;
             while (!Engine.quitting && (line = Console.ReadLine()) != null)
             {
+                string input = line.Trim();
                 try
                 {
-                    if (line.Trim().StartsWith("wait "))
+                    if (input.StartsWith("wait "))
                     {
-                        for (int frames = (int)Math.Round(float.Parse(line.Trim().Substring(5)) / Time.fixedDeltaTime); frames > 0; frames--)
+                        for (int frames = (int)Math.Round(float.Parse(input.Substring(5)) / Time.fixedDeltaTime); frames > 0; frames--)
                         {
                             Engine.Step();
                         }
                     }
                     else
                     {
-                        Engine.Step(() => Scenes.Input(line.Trim()));
+                        Engine.Step(() => Scenes.Input(input));
                         Engine.Step();
                     }
                 }
