@@ -37,12 +37,14 @@ public class AdManager : MonoBehaviour {
 	float requestVideo,requestReward,requestStatic = 0;
 
 	void Awake () {
-		// Only the first instance registers itself and survives scene loads. A later copy is not
-		// destroyed, so its Start still runs Init and requests ads again.
+		// Only the first instance registers itself and survives scene loads. A later copy is
+		// destroyed, so its Start never runs Init and requests ads again.
 		if(Instance == null){
 			generalMsg = "Awake";
 			Instance = this;
 			DontDestroyOnLoad(this.gameObject);
+		} else {
+			Destroy(this.gameObject);
 		}
 	}
 	void Start () {
@@ -58,8 +60,8 @@ public class AdManager : MonoBehaviour {
 		generalMsg = "Creating instances";
 		staticAd = new InterstitialAd(adStaticId);
 		videoAd = new InterstitialAd(adVideoId);
-		// The rewarded ad object is a shared SDK instance, so the handlers added below stack up
-		// each time Init runs.
+		// The rewarded ad object is a shared SDK instance, so its handlers are removed before they
+		// are added below and do not stack up when Init runs again.
 		rewardAd = RewardBasedVideoAd.Instance;
 		bannerLarge = new BannerView(adBannerId, AdSize.Banner, AdPosition.Bottom);
 
@@ -78,9 +80,13 @@ public class AdManager : MonoBehaviour {
 		videoAd.OnAdClosed += OnVideoClosed;
 
 		//Reward Ads
+		rewardAd.OnAdLoaded -= OnRewardLoad;
 		rewardAd.OnAdLoaded += OnRewardLoad;
+		rewardAd.OnAdFailedToLoad -= OnRewardFailed;
 		rewardAd.OnAdFailedToLoad += OnRewardFailed;
+		rewardAd.OnAdRewarded -= OnRewardedCompleted;
 		rewardAd.OnAdRewarded += OnRewardedCompleted;
+		rewardAd.OnAdClosed -= OnRewardedClosed;
 		rewardAd.OnAdClosed +=OnRewardedClosed;
 
 		generalMsg = "Requesting";

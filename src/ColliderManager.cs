@@ -74,8 +74,12 @@ namespace Player
 
 		public void HeadHit()
 		{
-			// Hit counters and the hit achievement advance on every contact, even while
-			// invulnerable.
+			// Hit counters and the hit achievement advance on every contact during a run, even
+			// while invulnerable.
+			if (player.gameState != GameState.Run)
+			{
+				return;
+			}
 			player.hitHead++;
 			player.AddProgress(NameAchievements.Broken_Head);
 			achievementsManager.ListenerAchievements(NameAchievements.Broken_Head.GetHashCode());
@@ -132,6 +136,10 @@ namespace Player
 
 		public void BodyHit()
 		{
+			if (player.gameState != GameState.Run)
+			{
+				return;
+			}
 			player.hitBody++;
 			player.AddProgress(NameAchievements.Crashed_Car);
 			achievementsManager.ListenerAchievements(NameAchievements.Crashed_Car.GetHashCode());
@@ -167,6 +175,10 @@ namespace Player
 
 		public void WheelHit()
 		{
+			if (player.gameState != GameState.Run)
+			{
+				return;
+			}
 			player.hitWheel++;
 			player.AddProgress(NameAchievements.Flat_Tire);
 			achievementsManager.ListenerAchievements(NameAchievements.Flat_Tire.GetHashCode());
@@ -594,12 +606,12 @@ namespace Player
 				}
 				if (colisor.gameObject.tag == "Coin")
 				{
-					// The coin is destroyed right after it is collected, so another piece touching
-					// it later in the same step would still see the object until the end of the
-					// frame and could collect it again.
+					// The coin is destroyed only at the end of the frame, so its tag is cleared to
+					// keep another piece touching it in the same step from collecting it again.
 					GetColor(colisor.GetComponent<SpriteRenderer>().color);
 					TakeCoin(colisor.transform.position.x, colisor.transform.position.y);
 					Destroy(colisor.gameObject);
+					colisor.gameObject.tag = "Untagged";
 					SaveLoad.Save();
 				}
 				if (colisor.gameObject.tag == "Lava")
@@ -632,6 +644,7 @@ namespace Player
 					GetColor(colisor.GetComponent<SpriteRenderer>().color);
 					TakeCoin(colisor.transform.position.x, colisor.transform.position.y);
 					Destroy(colisor.gameObject);
+					colisor.gameObject.tag = "Untagged";
 					SaveLoad.Save();
 				}
 
@@ -652,6 +665,7 @@ namespace Player
 					GetColor(colisor.GetComponent<SpriteRenderer>().color);
 					TakeCoin(colisor.transform.position.x, colisor.transform.position.y);
 					Destroy(colisor.gameObject);
+					colisor.gameObject.tag = "Untagged";
 					SaveLoad.Save();
 				}
 

@@ -278,6 +278,10 @@ namespace Player
             {
                 if (task.IsFaulted)
                 {
+                    // The page is already fetched, so it is shown and cached without a new rank.
+                    CompleteLadderList(stage, quant);
+                    ButtonsLadder.Instance.FillLadder(stage, quant, scoreList);
+                    ButtonsLadder.Instance.loading = false;
                 }
                 else if (task.IsCompleted)
                 {
@@ -407,13 +411,14 @@ namespace Player
         /// <summary>
         /// Works on the cached list itself, because LadderOff assigns the cache to scoreList by
         /// reference, so these edits stay in the cache. It first drops the player's own entry,
-        /// matched by name. It then overwrites the first entry that scores below points. For
-        /// example, with scores 100, 90, 70 and points 95, the 90 entry becomes the player's with
-        /// rank -95, and the shown rank is 2.
+        /// matched by name. It then inserts the player's entry before the first entry that scores
+        /// below points. For example, with scores 100, 90, 70 and points 95, the player's entry
+        /// with rank -95 goes before the 90 entry, and the shown rank is 2.
         /// </summary>
         public void AddOfflineList(List<PlayerScore> list, int points)
         {
             int i = 0;
+            bool listed = false;
             foreach (PlayerScore f in list)
             {
                 i++;
@@ -423,6 +428,7 @@ namespace Player
                     // before its enumerator sees the changed list, which would otherwise throw
                     // InvalidOperationException.
                     scoreList.RemoveAt(i - 1);
+                    listed = true;
                     break;
                 }
             }
@@ -432,15 +438,18 @@ namespace Player
             foreach (PlayerScore f in list)
             {
                 i++;
-                // Entries are overwritten, not inserted, so the list keeps its length. If no entry
-                // scores below points, nothing is added and the rank is left as it was.
+                // If no entry scores below points, the player's entry goes back at the end only
+                // if it was listed, and the rank is left as it was.
                 if (points > -f.rank)
                 {
-                    scoreList.ElementAt(i - 1).name = Game.current.player.userName;
-                    scoreList.ElementAt(i - 1).rank = -points;
+                    scoreList.Insert(i - 1, new PlayerScore(-points, Game.current.player.userName));
                     ButtonsLadder.Instance.rank = i;
                     break;
                 }
+            }
+            if (listed && !scoreList.Any(f => f.name == Game.current.player.userName))
+            {
+                scoreList.Add(new PlayerScore(-points, Game.current.player.userName));
             }
         }
 

@@ -146,8 +146,8 @@ public class NewCarController : MonoBehaviour{
         if (!BackGroundCheck.IsGrounded && !FrontGroundCheck.IsGrounded){
             carTraction = CarTraction.None;
         }
-        // This check runs last and always decides the result: Both while jammed, otherwise Back.
-        if (jammed){
+        // In the air the traction stays None; on the road it is Both while jammed, otherwise Back.
+        else if (jammed){
             carTraction = CarTraction.Both;
         }else{
             carTraction = CarTraction.Back;
@@ -236,7 +236,8 @@ public class NewCarController : MonoBehaviour{
                     GetComponent<Rigidbody2D>().angularVelocity = -15f;
                 }
             }
-            // While airborne only negative tilts are corrected, and gently, with at most 80.
+            // While airborne negative tilts get these gentle values first; the None traction branch
+            // below then sets its own wherever its ranges match.
             if (!FrontGroundCheck.IsGrounded && !BackGroundCheck.IsGrounded)
             {
                 if (inclination > -150 && inclination < -130)

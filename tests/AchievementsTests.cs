@@ -9,7 +9,7 @@ namespace Tests
         [Fact]
         public void AnAchievementIsAnnouncedOnceAtItsGoal()
         {
-            Race();
+            Race("boostBt1");
             for (int i = 0; i < 9; i++)
             {
                 Touch("Head", "hit", "Ground");

@@ -16,6 +16,7 @@ namespace Tests
         public void AMovingCarDrivesTheBackWheelUpToTheStageCapAndBrakesAboveIt()
         {
             Race();
+            Touch("BackWheel", "hit", "Ground");
             Find<Rigidbody2D>("Car").velocity = new Vector2(5, 0);
             Steps(60);
             Assert.Equal(5f, player.speed);
@@ -38,6 +39,7 @@ namespace Tests
         public void AStuckCarDrivesBothWheels()
         {
             Race();
+            Touch("BackWheel", "hit", "Ground");
             Steps(3);
             Assert.Equal(NewCarController.CarTraction.Both, Car().carTraction);
             Assert.True(Car().frontWheelJoint.useMotor);
@@ -56,7 +58,8 @@ namespace Tests
             Touch("BackWheel", "leave", "Draw");
             body.rotation = -100;
             Steps(1);
-            Assert.Equal(40f, body.angularVelocity);
+            Assert.Equal(NewCarController.CarTraction.None, Car().carTraction);
+            Assert.Equal(75f, body.angularVelocity);
             Touch("FrontWheel", "hit", "Ground");
             body.rotation = -42;
             Steps(1);

@@ -92,7 +92,7 @@ namespace Tests
             Touch("FrontWheel", "trigger", "Spike");
             Touch("FrontWheel", "trigger", "Lava");
             Assert.Equal(GameState.GameOver, player.gameState);
-            Assert.Equal(2, player.hitWheel);
+            Assert.Equal(1, player.hitWheel);
             Assert.Equal(1, player.timesDie);
         }
     }

@@ -25,19 +25,22 @@ namespace Tests
         {
             Menu();
             Stage(0).Child("a").SetRawJsonValueAsync("{\"name\":\"Ann\",\"rank\":-30}");
-            Stage(0).Child("b").SetRawJsonValueAsync("{\"name\":\"Bob\",\"rank\":-10}");
+            Stage(0).Child("b").SetRawJsonValueAsync("{\"name\":\"Bob\",\"rank\":-25}");
             player.highScoreLevel[0] = 20;
             Engine.Run(() => FireAdManager.Instance.AddLadder(0));
             string me = player.userName;
-            Click("quickStartBt");
-            Assert.Equal("CANDY MOUNTAINS / 1. Ann 30 / 2. " + me + " 20 / 3. Bob 10", TextOf("ladderText").Replace(System.Environment.NewLine, " / "));
-            Assert.Equal("# 2", TextOf("rankText"));
-            Click("ladderBackBt");
-            Assert.True(Shown("canvasVehicle"));
+            for (int view = 0; view < 2; view++)
+            {
+                Click("quickStartBt");
+                Assert.Equal("CANDY MOUNTAINS / 1. Ann 30 / 2. Bob 25 / 3. " + me + " 20", TextOf("ladderText").Replace(System.Environment.NewLine, " / "));
+                Assert.Equal("# 3", TextOf("rankText"));
+                Click("ladderBackBt");
+                Assert.True(Shown("canvasVehicle"));
+            }
 
             player.highScoreLevel[0] = 40;
             Click("quickStartBt");
-            Assert.Equal("CANDY MOUNTAINS / 1. " + me + " 40 / 2. Bob 10", TextOf("ladderText").Replace(System.Environment.NewLine, " / "));
+            Assert.Equal("CANDY MOUNTAINS / 1. " + me + " 40 / 2. Ann 30 / 3. Bob 25", TextOf("ladderText").Replace(System.Environment.NewLine, " / "));
             Assert.Equal("# 1", TextOf("rankText"));
         }
 

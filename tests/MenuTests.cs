@@ -171,6 +171,13 @@ namespace Tests
             Click("rewardBt");
             Assert.Equal(200 + Scenes.RewardedCoins, player.coins);
             Assert.Equal("250", TextOf("coinText"));
+
+            Engine.Run(() => UnityEngine.SceneManagement.SceneManager.LoadScene(0));
+            Steps(1);
+            Scenes.StepUntilScene(1);
+            Engine.Run(() => AdManager.Instance.Init());
+            Click("rewardBt");
+            Assert.Equal(200 + 2 * Scenes.RewardedCoins, player.coins);
         }
 
         [Fact]
