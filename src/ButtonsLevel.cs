@@ -13,8 +13,8 @@ namespace Player
 
         public Player player;
         public static ButtonsLevel Instance;
-        const string glyphs = "0123456789";
-        const string glyphs2 = "abcdefghijklmnopqrstuvxz0123456789";
+        const string nameGlyphs = "0123456789";
+        const string idGlyphs = "abcdefghijklmnopqrstuvxz0123456789";
         string newName;
 
         #region InspectorFields
@@ -211,7 +211,7 @@ namespace Player
             int length = UnityEngine.Random.Range(7, 10);
             for(int i=0; i< length; i++)
             {
-                rndName += glyphs[UnityEngine.Random.Range(0, glyphs.Length)];
+                rndName += nameGlyphs[UnityEngine.Random.Range(0, nameGlyphs.Length)];
             }
 
             newName = rndName;
@@ -225,7 +225,7 @@ namespace Player
             int length = UnityEngine.Random.Range(5, 15);
             for (int i = 0; i < length; i++)
             {
-                rndId += glyphs2[UnityEngine.Random.Range(0, glyphs2.Length)];
+                rndId += idGlyphs[UnityEngine.Random.Range(0, idGlyphs.Length)];
             }
 
             return rndId;
