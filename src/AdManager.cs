@@ -250,10 +250,8 @@ public class AdManager : MonoBehaviour {
 	/// </summary>
 	private void OnRewardedCompleted(object sender, Reward args) {
 		if (Game.current.player.reward) {
-			string type = args.Type;
-			double amount = args.Amount;
 			Game.current.player.coins += (int)args.Amount;
-			rewardText = string.Empty+ amount.ToString() + " "+type;
+			rewardText = args.Amount + " " + args.Type;
 		} else {
 			// A timeScale of 0 means the game is paused, so only a paused game is resumed.
 			if (Time.timeScale == 0) {

@@ -312,10 +312,9 @@ namespace Player
         {
             
             //carro//
-            Vehicle vehicle = player.vehicle;
             // GetHashCode on the enum gives its underlying value, which must match the carSprite
             // order; a value outside 0..3 leaves the previous sprite in place.
-            switch (vehicle.GetHashCode())
+            switch (player.vehicle.GetHashCode())
             {
                 case 0:
                     carGImage.sprite = carSprite[0];
@@ -332,10 +331,9 @@ namespace Player
             }
 
             //level//
-            var levels = player.currentLevel;
-            // The same underlying-value mapping is used for stages; only values 0..2 have sprites
+            // The stage number indexes levelSprite in the same way; only values 0..2 have sprites
             // here.
-            switch (levels.GetHashCode())
+            switch (player.currentLevel)
             {
                 case 0:
                     stageGImage.sprite = levelSprite[0];
@@ -390,7 +388,7 @@ namespace Player
         {
             for (int i = 0; i < 3; i++)
             {
-                boostNameText[i].text = player.boostNameTranslate[i].ToString().ToUpperInvariant();
+                boostNameText[i].text = player.boostNameTranslate[i].ToUpperInvariant();
                 boostText[i].text = player._Each_.ToUpperInvariant() + ": " + player.priceBoost[i] + " " + player._Coins_.ToUpperInvariant() + System.Environment.NewLine + player._Stock_.ToUpperInvariant() + ": " + player.boostStock[i];
                 boostImage[i].sprite = boostSprite[i];
             }
@@ -400,7 +398,7 @@ namespace Player
         {
             for (int i = 0; i < 4; i++)
             {
-                carNameText[i].text = player.carNameTranslate[i].ToString().ToUpperInvariant();
+                carNameText[i].text = player.carNameTranslate[i].ToUpperInvariant();
                 if (player.vehicleEnabled[i])
                 {
                     carImage[i].sprite = carSprite[i];
@@ -442,7 +440,7 @@ namespace Player
         {
             for(int i = 0; i < 3; i++)
             {
-                levelNameText[i].text = player.levelNameTranslate[i].ToString().ToUpperInvariant();
+                levelNameText[i].text = player.levelNameTranslate[i].ToUpperInvariant();
             }
             
             // All four vehicle branches do the same work, so a vehicle outside these four leaves

@@ -525,7 +525,7 @@ namespace Player
 				}
 			}
 
-			GameObject textAnimation = Instantiate(prefabTextAnimation) as GameObject;
+			GameObject textAnimation = Instantiate(prefabTextAnimation);
 			textAnimation.GetComponent<AudioSource>().clip = rewardSound;
 			textAnimation.GetComponent<AudioSource>().Play();
 			textAnimation.GetComponentInChildren<Animator>().SetBool("reward", true);
@@ -574,7 +574,7 @@ namespace Player
 			player.totalGoldCollected += colorCoin.GetHashCode();
 			player.levelCoins += colorCoin.GetHashCode();
 
-			GameObject textAnimation = Instantiate(prefabTextAnimation) as GameObject;
+			GameObject textAnimation = Instantiate(prefabTextAnimation);
 			Canvas canvas = textAnimation.GetComponent<Canvas>();
 			textAnimation.GetComponent<CanvasScaler>().enabled = false;
 

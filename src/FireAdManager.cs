@@ -6,7 +6,6 @@ using Firebase.Analytics;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Player;
 using System.Linq;
 using UnityEngine.Analytics;
 
@@ -122,13 +121,12 @@ namespace Player
         {
             if (Game.current.player.userId != string.Empty)
             {
-                string json;
                 // The score is stored negated so that OrderByChild("rank"), which sorts ascending,
                 // returns the highest score first. For example, scores 120 and 80 are stored as
                 // -120 and -80, and -120 sorts first.
                 var score = new PlayerScore(-Game.current.player.highScoreLevel[stage],
                     Game.current.player.userName);
-                json = JsonUtility.ToJson(score);
+                string json = JsonUtility.ToJson(score);
 
                 // Entries are keyed by userId, so posting again replaces the player's previous
                 // score for that stage.
@@ -153,12 +151,11 @@ namespace Player
 
         public void AddLadder(int stage, bool random)
         {
-            string json;
             // Range with int bounds excludes the upper bound, so the stored rank is between -114
             // and -2.
             var score = new PlayerScore(-UnityEngine.Random.Range(2, 115),
                 ButtonsLevel.Instance.NewUserName());
-            json = JsonUtility.ToJson(score);
+            string json = JsonUtility.ToJson(score);
 
             db.RootReference.Child("Leader").Child("Stage" + stage).
                 Child(ButtonsLevel.Instance.NewUserId()).SetRawJsonValueAsync(json);
@@ -230,7 +227,7 @@ namespace Player
                             i++;
                             // The rank is the 1-based position in the ordered result. The player
                             // is only found if they are within the first quant entries.
-                            if (childSnapshot.Key == (Game.current.player.userId))
+                            if (childSnapshot.Key == Game.current.player.userId)
                             {
                                 ButtonsLadder.Instance.rank = i;
                                 findRank = true;
@@ -290,7 +287,7 @@ namespace Player
                     foreach (DataSnapshot childSnapshot in snapshot.Children)
                     {
                         i++;
-                        if (childSnapshot.Key == (Game.current.player.userId))
+                        if (childSnapshot.Key == Game.current.player.userId)
                         {
                             ButtonsLadder.Instance.rank = i;
                             findRank = true;

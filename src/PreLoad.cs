@@ -238,17 +238,17 @@ namespace Player
             Game.current.player.Help_Menu = Translate("Help_Menu");
             // Car order is orc, girl, monster truck, fusca, the same order as the per-car points
             // used in Update126; the array needs four entries.
-            Game.current.player.carNameTranslate[0] = Game.current.player.The_Orc.ToString();
-            Game.current.player.carNameTranslate[1] = Game.current.player.The_Girl.ToString();
-            Game.current.player.carNameTranslate[2] = Game.current.player.The_Monster_Truck.ToString();
-            Game.current.player.carNameTranslate[3] = Game.current.player.The_Fusca.ToString();
+            Game.current.player.carNameTranslate[0] = Game.current.player.The_Orc;
+            Game.current.player.carNameTranslate[1] = Game.current.player.The_Girl;
+            Game.current.player.carNameTranslate[2] = Game.current.player.The_Monster_Truck;
+            Game.current.player.carNameTranslate[3] = Game.current.player.The_Fusca;
             // Three levels, matching the three high-score slots filled in Update126.
-            Game.current.player.levelNameTranslate[0] = Game.current.player.Candy_Mountains.ToString();
-            Game.current.player.levelNameTranslate[1] = Game.current.player.The_Garden.ToString();
-            Game.current.player.levelNameTranslate[2] = Game.current.player.Dark_Mountains.ToString();
-            Game.current.player.boostNameTranslate[0] = Game.current.player._Helmet_.ToString();
-            Game.current.player.boostNameTranslate[1] = Game.current.player.Second_Life.ToString();
-            Game.current.player.boostNameTranslate[2] = Game.current.player.Super_Friction.ToString();
+            Game.current.player.levelNameTranslate[0] = Game.current.player.Candy_Mountains;
+            Game.current.player.levelNameTranslate[1] = Game.current.player.The_Garden;
+            Game.current.player.levelNameTranslate[2] = Game.current.player.Dark_Mountains;
+            Game.current.player.boostNameTranslate[0] = Game.current.player._Helmet_;
+            Game.current.player.boostNameTranslate[1] = Game.current.player.Second_Life;
+            Game.current.player.boostNameTranslate[2] = Game.current.player.Super_Friction;
             // Cleared and saved only after all texts are set, so the translated texts are stored
             // in the save together with the flag.
             Game.current.player.firstLoginPlayer = false;
